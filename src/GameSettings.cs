@@ -110,9 +110,8 @@ public class GameSettings : MonoBehaviour {
 		DontDestroyOnLoad(transform.gameObject);
 		
 		
-		// This reads the public flags before SetAllVariables copies them from GameModes.
-		SetGameModePref();
 		SetAllVariables();
+		SetGameModePref();
 	}
 	
 	/// <summary>

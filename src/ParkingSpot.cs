@@ -341,9 +341,8 @@ public class ParkingSpot : MonoBehaviour {
 			CoinsCollected++;
 			GameObject score_counter_obj = GameObject.Find("ScoreCounterScript");
 			saves.current_score = saves.current_score + 100;
-			// The score counter is given the score plus 100, one coin ahead of the saved total.
-			score_counter_obj.GetComponent<score_counter>().tim1 = saves.current_score+100;
-			score_counter_obj.GetComponent<score_counter>().current_score = saves.current_score+100;
+			score_counter_obj.GetComponent<score_counter>().tim1 = saves.current_score;
+			score_counter_obj.GetComponent<score_counter>().current_score = saves.current_score;
 			saves.AddStar(1);
 
 			GameObject GoogleGamesObject = GameObject.Find("GoogleGamesManager");
