@@ -1,0 +1,48 @@
+// Stand-ins for the outside services, which are not rebuilt here: AdmobAd (ads: records the
+// requests, shows no ad), Unibiller (billing: records the purchase requests and never completes
+// one, so nothing is ever paid), Analytics (records the hits; gua stays null unless the host sets
+// one) and GoogleScript (Play Games achievements: the service is not here).
+using System.Collections.Generic;
+using UnityEngine;
+
+public class AdmobAd {
+	static AdmobAd instance;
+	public string AdCode;
+	public int InterstitialRequests;
+
+	public static AdmobAd Instance(){
+		if(instance == null)
+			instance = new AdmobAd();
+		return instance;
+	}
+
+	public void Init(string adCode){
+		AdCode = adCode;
+	}
+
+	public void LoadInterstitialAd(){
+		InterstitialRequests++;
+	}
+}
+
+public static class Unibiller {
+	public static List<string> Requests = new List<string>();
+
+	public static void initiatePurchase(string purchasableId, string developerPayload){
+		Requests.Add(purchasableId);
+	}
+}
+
+public class Analytics {
+	public static Analytics gua;
+	public List<string> Hits = new List<string>();
+
+	public void sendEventHit(string eventCategory, string eventAction, string eventLabel, int eventValue){
+		Hits.Add(eventCategory + "/" + eventAction + "/" + eventLabel + "/" + eventValue);
+	}
+}
+
+public class GoogleScript : MonoBehaviour {
+	public void CheckAchievements(){
+	}
+}
