@@ -87,7 +87,8 @@ public static class Commands {
 			wheel.SendMessage("OnPress", false);
 			break;
 		case "look":
-			return Look(Find(w[1]));
+			string[] seen = Engine.Scene.Where(go => go.name == w[1]).Select(Look).ToArray();
+			return seen.Length == 0 ? "no object " + w[1] : string.Join("\n", seen);
 		default:
 			return "unknown command: " + w[0];
 		}

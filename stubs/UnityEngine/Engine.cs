@@ -204,7 +204,6 @@ namespace UnityEngine {
 	}
 
 	public class AsyncOperation {
-		public bool isDone = true;
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine {
 
@@ -87,12 +86,10 @@ namespace UnityEngine {
 		public GameObject gameObject;
 
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public Camera camera { get { return gameObject.camera; } }
-		public Animation animation { get { return gameObject.animation; } }
 
 		public T GetComponent<T>() where T : class {
 			return gameObject.GetComponent<T>();
