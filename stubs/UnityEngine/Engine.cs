@@ -42,8 +42,7 @@ namespace UnityEngine {
 		/// </summary>
 		public static void Frame(){
 			inFrame = true;
-			MonoBehaviour[] scripts = Scripts();
-			foreach(MonoBehaviour mb in scripts.Where(s => !s.awoken).ToArray()){
+			foreach(MonoBehaviour mb in Scripts().Where(s => !s.awoken)){
 				mb.awoken = true;
 				Call(mb, "Awake");
 			}
