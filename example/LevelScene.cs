@@ -143,11 +143,11 @@ public static class LevelScene {
 			GameObject spot = Obj("parking_spot_" + Level + "_" + n, null, spots[n, 0], 0, spots[n, 1]);
 			spot.tag = "ParkingSpot";
 			spot.transform.eulerAngles = new Vector3(0, spots[n, 2], 0);
-			spot.AddComponent<Collider>().isTrigger = true;
+			spot.AddComponent<Collider>();
 			spot.AddComponent<MeshRenderer>().material.color = new Color(1, 1, 1, 0.1f);
 			spot.AddComponent<FinishSpotFader>();
-			Obj("HIT1", spot).AddComponent<Collider>().isTrigger = true;
-			Obj("HIT2", spot).AddComponent<Collider>().isTrigger = true;
+			Obj("HIT1", spot).AddComponent<Collider>();
+			Obj("HIT2", spot).AddComponent<Collider>();
 		}
 		Obj("Wall", null, -10, 0, 10).AddComponent<Collider>();
 		GameObject gate = Obj("Gate", null, 10, 0, 10);
@@ -206,7 +206,7 @@ public static class LevelScene {
 		for(int i = 0; i < 3; i++){
 			GameObject star = Obj("PickUpCoin", stars, 5 * i, 0, 15);
 			star.tag = "Coin";
-			star.AddComponent<Collider>().isTrigger = true;
+			star.AddComponent<Collider>();
 		}
 		Resources.Register("Levels/Level_" + Area + "/LevelObjects_" + Level, stars);
 	}

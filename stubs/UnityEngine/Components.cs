@@ -42,7 +42,6 @@ namespace UnityEngine {
 
 	public class Renderer : Component {
 		public bool enabled = true;
-		public Vector3 size = Vector3.one;
 		Material instance;
 
 		public Material material {
@@ -50,7 +49,10 @@ namespace UnityEngine {
 			set { instance = value; }
 		}
 
-		public Bounds bounds { get { return new Bounds(transform.position, size); } }
+		/// <summary>
+		/// A unit box around the object's position.
+		/// </summary>
+		public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
 	}
 
 	public class MeshRenderer : Renderer {
@@ -72,7 +74,6 @@ namespace UnityEngine {
 	/// </summary>
 	public class Collider : Component {
 		public bool enabled = true;
-		public bool isTrigger;
 		public Vector3 size = Vector3.one;
 
 		public Bounds bounds { get { return new Bounds(transform.position, size); } }
