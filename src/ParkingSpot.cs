@@ -221,7 +221,7 @@ public class ParkingSpot : MonoBehaviour {
 		{
 			ParkingComplete = true;
 		}
-		else if(GameSettings.GetComponent<GameSettings>().GameMode_ParkMultiple == true)
+		else if(GameSettings.GetComponent<GameSettings>().GameMode_ParkMultiple == true || GameSettings.GetComponent<GameSettings>().GameMode_CollectAndParking == true)
 		{
 			if(MCS.TimesParked >= GameSettings.GetComponent<GameSettings>().TimesToPark)
 			{

@@ -23,6 +23,9 @@ public class RuleTests {
 		Assert.Equal("", Label("TimeLabel"));
 		Do("enter PickUpCoin", "enter PickUpCoin", "enter PickUpCoin", "frames 151");
 		Assert.Equal(1, Car.TimesParked);
+		Assert.False(Saves.level_comp);
+		Park(2);
+		Assert.True(Saves.level_comp);
 
 		Level("CarTransporter", 2, 1);
 		Do("start");
