@@ -62,15 +62,17 @@ public static class Commands {
 		case "enter":
 		case "leave":
 			string trigger = w[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit";
-			vehicle.SendMessage(trigger, Find(w[1]).GetComponent<Collider>());
-			Find(w[1]).SendMessage(trigger, vehicle.GetComponent<Collider>());
+			GameObject entered = Find(w[1]);
+			vehicle.SendMessage(trigger, entered.GetComponent<Collider>());
+			entered.SendMessage(trigger, vehicle.GetComponent<Collider>());
 			break;
 		case "hit":
 		case "part":
 			string contact = w[0] == "hit" ? "OnCollisionEnter" : "OnCollisionExit";
+			GameObject hit = Find(w[1]);
 			GameObject other = w.Length > 2 ? Find(w[2]) : vehicle;
-			other.SendMessage(contact, new Collision(Find(w[1])));
-			Find(w[1]).SendMessage(contact, new Collision(other));
+			other.SendMessage(contact, new Collision(hit));
+			hit.SendMessage(contact, new Collision(other));
 			break;
 		case "press":
 			Input.mousePosition = new Vector3(F(w[1]), F(w[2]), 0);

@@ -12,19 +12,20 @@ public static class LevelScene {
 	public static int Level = 1;
 	public static bool Health;
 	public static bool Traffic;
+	public static bool Tutorial;
 
 	/// <summary>
 	/// A new run: empty engine, no purchases, then the level scene "GameLevel" is loaded.
 	/// </summary>
-	public static void Start(string mode, int area, int level, bool health, bool traffic){
+	public static void Start(string mode, int area, int level, bool health, bool traffic, bool tutorial = false){
 		Engine.Reset();
 		Unibiller.Requests.Clear();
-		UnityEngine.Random.seed = 1;
 		Mode = mode;
 		Area = area;
 		Level = level;
 		Health = health;
 		Traffic = traffic;
+		Tutorial = tutorial;
 		Engine.BuildScene = Build;
 		Application.LoadLevel("GameLevel");
 	}
@@ -43,6 +44,7 @@ public static class LevelScene {
 		saves.PlayArea = Area;
 		saves.current_lvl = Level;
 		saves.SelectedCar = 1;
+		saves.Tutorial = Tutorial;
 		saves.AdmobAdCode = "example";
 
 		GameSettings settings = Obj("GAME_SETTINGS").AddComponent<GameSettings>();

@@ -1,6 +1,6 @@
-// Stand-ins for the outside services, which are not rebuilt here: AdmobAd (ads: records the
-// requests, shows no ad), Unibiller (billing: records the purchase requests and never completes
-// one, so nothing is ever paid), Analytics (records the hits; gua stays null unless the host sets
+// Stand-ins for the outside services, which are not rebuilt here: AdmobAd (ads: records and logs
+// the requests, shows no ad), Unibiller (billing: records and logs the purchase requests and never
+// completes one, so nothing is ever paid), Analytics (records the hits; gua stays null unless the host sets
 // one) and GoogleScript (Play Games achievements: the service is not here).
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,6 +22,7 @@ public class AdmobAd {
 
 	public void LoadInterstitialAd(){
 		InterstitialRequests++;
+		Debug.Log("AdmobAd: interstitial requested, ad code " + AdCode);
 	}
 }
 
@@ -30,6 +31,7 @@ public static class Unibiller {
 
 	public static void initiatePurchase(string purchasableId, string developerPayload){
 		Requests.Add(purchasableId);
+		Debug.Log("Unibiller: purchase of " + purchasableId + " requested, not completed");
 	}
 }
 

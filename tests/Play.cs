@@ -9,9 +9,10 @@ using Xunit;
 /// </summary>
 static class Play {
 	/// <summary>
-	/// Loads the level and runs the 80 frames its start takes.
+	/// Loads the level with a repeatable random draw and runs the 80 frames its start takes.
 	/// </summary>
 	public static void Level(string mode, int area = 1, int level = 7, bool health = false, bool traffic = false){
+		Random.seed = 1;
 		LevelScene.Start(mode, area, level, health, traffic);
 		Engine.Frames(80);
 	}

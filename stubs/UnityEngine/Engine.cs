@@ -262,7 +262,7 @@ namespace UnityEngine {
 	public static class Application {
 		public static string loadedLevelName = "";
 		/// <summary>
-		/// The last address OpenURL was given; nothing is opened.
+		/// The last address OpenURL was given; it is logged, nothing is opened.
 		/// </summary>
 		public static string lastURL;
 
@@ -281,6 +281,7 @@ namespace UnityEngine {
 
 		public static void OpenURL(string url){
 			lastURL = url;
+			Debug.Log("OpenURL: " + url);
 		}
 	}
 

@@ -119,10 +119,10 @@ namespace UnityEngine {
 	}
 
 	/// <summary>
-	/// Seeded, so the host can repeat a run.
+	/// Seeded differently on each run, as the engine does; a host that must repeat a draw sets seed.
 	/// </summary>
 	public static class Random {
-		static System.Random generator = new System.Random(0);
+		static System.Random generator = new System.Random();
 
 		public static int seed { set { generator = new System.Random(value); } }
 
