@@ -1,7 +1,7 @@
 // Stand-ins for the outside services, which are not rebuilt here: AdmobAd (ads: records and logs
 // the requests, shows no ad), Unibiller (billing: records and logs the purchase requests and never
-// completes one, so nothing is ever paid), Analytics (records the hits; gua stays null unless the host sets
-// one) and GoogleScript (Play Games achievements: the service is not here).
+// completes one, so nothing is ever paid), Analytics (no service: gua stays null, so no hit is
+// sent) and GoogleScript (Play Games achievements: the service is not here).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -37,10 +37,8 @@ public static class Unibiller {
 
 public class Analytics {
 	public static Analytics gua;
-	public List<string> Hits = new List<string>();
 
 	public void sendEventHit(string eventCategory, string eventAction, string eventLabel, int eventValue){
-		Hits.Add(eventCategory + "/" + eventAction + "/" + eventLabel + "/" + eventValue);
 	}
 }
 
