@@ -172,8 +172,6 @@ public static class LevelScene {
 
 		if(Mode == "CarTransporter"){
 			Vehicle("Truck_1", saves, -20, 0);
-		}
-		if(Mode == "CarTransporter" || Traffic){
 			GameObject trailer = Obj("Trailer_1", null, -20, 0, -12);
 			trailer.AddComponent<Rigidbody>();
 			trailer.AddComponent<Collider>();

@@ -378,13 +378,13 @@ public class MainCarScript : MonoBehaviour {
 			limits.min = -90f;
 			limits.max = 90f;
 			
-			TempTrailer.AddComponent<HingeJoint>();
-			TempTrailer.GetComponent<HingeJoint>().connectedBody = TempTruck.rigidbody;
-			TempTrailer.GetComponent<HingeJoint>().axis = new Vector3(0,1,0);
-			TempTrailer.GetComponent<HingeJoint>().useSpring = true;				
-			TempTrailer.GetComponent<HingeJoint>().spring = released;
-			TempTrailer.GetComponent<HingeJoint>().useLimits = true;
-			TempTrailer.GetComponent<HingeJoint>().limits = limits;
+			HingeJoint hinge = TempTrailer.AddComponent<HingeJoint>();
+			hinge.connectedBody = TempTruck.rigidbody;
+			hinge.axis = new Vector3(0,1,0);
+			hinge.useSpring = true;				
+			hinge.spring = released;
+			hinge.useLimits = true;
+			hinge.limits = limits;
 		}
 	}
 	public void CheckToStartAsTruck(){
@@ -418,13 +418,14 @@ public class MainCarScript : MonoBehaviour {
 		
 		foreach(GameObject wp in WaypointList){
 			Vector3 diff = wp.transform.position - TempCar.transform.position;
-			Vector3 diff2 = wp.transform.position - TempTrailer.transform.position;
+			Vector3 diff2 = HasTrailer ? wp.transform.position - TempTrailer.transform.position : Vector3.zero;
  
 			float curDistance = diff.sqrMagnitude;
 			float curDistance2 = diff2.sqrMagnitude;
 			// The distances are squared. Below 15000 means within about 122 units of the driven
-			// vehicle, and above 700 means farther than about 26 units from the trailer.
-			if(curDistance < 15000 && curDistance2 > 700){
+			// vehicle, and above 700 means farther than about 26 units from the trailer, if the
+			// level has one.
+			if(curDistance < 15000 && (!HasTrailer || curDistance2 > 700)){
 				//Checks if in camera. If seen, do nothing
 				if(!GeometryUtility.TestPlanesAABB(planes, wp.renderer.bounds)){
 					InRangeList.Add(wp);

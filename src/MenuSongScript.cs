@@ -15,16 +15,18 @@ public class MenuSongScript : MonoBehaviour {
 	public float ran;
 	
 	void Awake(){
-		// A random tag tells instances apart. A copy whose tag differs from the found "MenuSong"
-		// object destroys itself, so one player survives scene reloads.
+		// A random tag tells instances apart. A copy that finds a player with another tag destroys
+		// itself, so one player survives scene reloads.
 		ran = Random.Range(0, 100000);
 		DontDestroyOnLoad (transform.gameObject);
 		DontDestroyOnLoad(MenuSongSoundSource);
 	}
 	
 	void Start () {
-		if(GameObject.Find("MenuSong").GetComponent<MenuSongScript>().ran != ran){
-			Destroy(this.gameObject);
+		foreach(MenuSongScript player in FindObjectsOfType(typeof(MenuSongScript))){
+			if(player.ran != ran){
+				Destroy(this.gameObject);
+			}
 		}
 		//Set it to turn it on
 		MenuSongSoundSource = gameObject.AddComponent<AudioSource>();

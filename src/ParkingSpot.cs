@@ -158,6 +158,7 @@ public class ParkingSpot : MonoBehaviour {
 		TempParked = false;
 		hit1 = false;
 		hit2 = false;
+		hitspot = false;
 		PlayerPrefs.SetInt("TimesParked", MCS.TimesParked);
 		PlayerPrefs.SetInt("EnableRadar", 1);
 
@@ -282,7 +283,7 @@ public class ParkingSpot : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other){
 		// A park needs both HIT1 and HIT2 plus the current spot at once; OnTriggerExit clears the
-		// HIT flags.
+		// HIT flags and the spot's.
 		if(other.name == "HIT1")
 			hit1 = true;
 		if(other.name == "HIT2")
@@ -314,7 +315,7 @@ public class ParkingSpot : MonoBehaviour {
 			if(GameSettings.GetComponent<GameSettings>().GameMode_Parking == true)
 			{
 				TempParked = true;
-				TempParkingSpot = other.gameObject;
+				TempParkingSpot = GameObject.Find("parking_spot_"+saves.current_lvl+"_1");
 				PlayerPrefs.SetInt("EnableRadar", 0);
 
 
@@ -332,7 +333,7 @@ public class ParkingSpot : MonoBehaviour {
 			{
 				hitspot = true;
 				TempParked = true;
-				TempParkingSpot = other.gameObject;
+				TempParkingSpot = GameObject.Find("parking_spot_"+saves.current_lvl+"_"+(MCS.TimesParked+1));
 				PlayerPrefs.SetInt("EnableRadar", 0);
 			}
 		}
@@ -374,6 +375,8 @@ public class ParkingSpot : MonoBehaviour {
 			hit1 = false;
 		if(other.name == "HIT2")
 			hit2 = false;
+		if(other.name == "parking_spot_"+saves.current_lvl+"_"+(GameSettings.GetComponent<GameSettings>().GameMode_Parking ? 1 : MCS.TimesParked+1))
+			hitspot = false;
 
 		if(TempParkingSpot != null)
 		{
@@ -537,7 +540,8 @@ public class ParkingSpot : MonoBehaviour {
 		saves.TotalCarCrash++;
 
 		GameObject GoogleGamesObject = GameObject.Find("GoogleGamesManager");
-		GoogleGamesObject.GetComponent<GoogleScript>().CheckAchievements();
+		if(GoogleGamesObject != null)
+			GoogleGamesObject.GetComponent<GoogleScript>().CheckAchievements();
 
 		if (PlayerPrefs.GetInt("DisableAds") != 1)
 		{

@@ -97,7 +97,8 @@ public class PauseMenuScript : MonoBehaviour {
 							//level_complete
 							saves.TotalUsedLevelSkip++;
 							GameObject GoogleGamesObject = GameObject.Find("GoogleGamesManager");
-							GoogleGamesObject.GetComponent<GoogleScript>().CheckAchievements();
+							if(GoogleGamesObject != null)
+								GoogleGamesObject.GetComponent<GoogleScript>().CheckAchievements();
 
 							GetComponent<level_complete>().SkipLevel();
 						}

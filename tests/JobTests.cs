@@ -44,7 +44,9 @@ public class JobTests {
 	public void ParkingCountsDownAndCompletesTheLevel(){
 		Level("Parking");
 		int ads = AdmobAd.Instance().InterstitialRequests;
-		Do("start", "enter HIT1", "enter HIT2", "enter parking_spot_7_1", "frames 1");
+		Do("start", "enter parking_spot_7_1", "leave parking_spot_7_1", "enter HIT1", "enter HIT2", "frames 1");
+		Assert.Equal("", Label("TimeLabel"));
+		Do("enter parking_spot_7_1", "frames 1");
 		Assert.Equal("3", Label("TimeLabel"));
 		Do("frames 50");
 		Assert.Equal("2", Label("TimeLabel"));
@@ -85,6 +87,10 @@ public class JobTests {
 		Assert.True(Saves.Pause);
 		Assert.Equal(1, Saves.TotalCarCrash);
 		Assert.True(Car.TempCar.GetComponent<ParkingSpot>().Crashed);
+		Level("Parking");
+		Object.Destroy(GameObject.Find("GoogleGamesManager"));
+		Do("start", "hit Wall", "frames 52");
+		Assert.True(Saves.level_failed);
 	}
 
 	[Fact]

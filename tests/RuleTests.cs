@@ -60,7 +60,7 @@ public class RuleTests {
 
 	[Fact]
 	public void OnlyCountedHitsCrashAndAnAICarIsMarked(){
-		Level("Parking", traffic: true);
+		Level("CarTransporter", traffic: true);
 		Do("hit Wall");
 		Assert.Empty(Sounds.played);
 		Do("start", "hit Trailer_1", "frames 60");
@@ -136,6 +136,7 @@ public class RuleTests {
 		Saves.Bought_SkipLevel = 3;
 		Do("click Skip_btn");
 		Assert.Equal("You can skip 3 more times.", Label("Label2"));
+		Object.Destroy(GameObject.Find("GoogleGamesManager"));
 		Do("click AYS_Yes");
 		Assert.True(Saves.level_comp);
 		Assert.Equal(2, PlayerPrefs.GetInt("Bought_SkipLevel"));

@@ -19,6 +19,10 @@ namespace UnityEngine {
 			Engine.Destroy(obj);
 		}
 
+		public static Object[] FindObjectsOfType(Type type){
+			return Engine.Scene.Where(go => go.activeInHierarchy).SelectMany(go => go.components).Where(type.IsInstanceOfType).ToArray();
+		}
+
 		public static void DontDestroyOnLoad(Object obj){
 			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
 			if(go != null)
