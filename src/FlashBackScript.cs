@@ -159,9 +159,6 @@ public class FlashBackScript : MonoBehaviour {
 			if(!saves.Pause && !ActivateFlashBack && !PositionSet && UpdateWithoutSkip)
 			{
 
-				Vector3 vel = rigidbody.velocity;
-				Vector3 localVel = transform.InverseTransformDirection(vel);
-				
 				// Only those frames add deltaTime, so an IntervalSteps of 0.25 spans about one
 				// second of play.
 				tim += Time.deltaTime;

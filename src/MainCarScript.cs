@@ -96,7 +96,6 @@ public class MainCarScript : MonoBehaviour {
 		saves.StarsCollected = 0;
 		PlayerPrefs.SetInt("ActivateFlashBack",0);
 		
-		GameObject carMaterials = GameObject.Find("CAR_MATERIALS");
 		GameSettings = GameObject.Find("GAME_SETTINGS");
 		LevelObjects = GameObject.Find("LevelObjects");
 		ParkingSpotArray = GameObject.FindGameObjectsWithTag ("ParkingSpot");

@@ -518,8 +518,7 @@ public class ParkingSpot : MonoBehaviour {
 		{
 			// Width removed is proportional to damage: width 300, health 100, damage 34 removes
 			// RoundToInt(102) = 102 pixels.
-			int Widt = Mathf.RoundToInt(HealthXScale/HealthOriginal*Precent);
-			HealthBar.GetComponent<UITexture>().width -= Widt;
+			HealthBar.GetComponent<UITexture>().width -= Mathf.RoundToInt(HealthXScale/HealthOriginal*Precent);
 		}
 	}
 

@@ -123,7 +123,6 @@ public class PauseMenuScript : MonoBehaviour {
 					
 					if(hit.transform.name == "select_btn")
 					{
-						GameObject UI_Root_score = GameObject.Find("UI Root");
 						// LoadSceneNumber tells the loading screen which scene to open next: 2 for
 						// select, 1 for customize, 4 for replay.
 						PlayerPrefs.SetInt("LoadSceneNumber", 2);
@@ -138,7 +137,6 @@ public class PauseMenuScript : MonoBehaviour {
 
 					if(hit.transform.name == "customize_btn")
 					{
-						GameObject UI_Root_score = GameObject.Find("UI Root");
 						PlayerPrefs.SetInt("LoadSceneNumber", 1);
 						GameObject NGUI_LoadingObject = GameObject.Find("NGUI_LoadingUP");
 						NGUI_LoadingObject.GetComponent<LoadingScreen>().OpenClose(2);
@@ -148,7 +146,6 @@ public class PauseMenuScript : MonoBehaviour {
 					{
 						// Replay records the current scene name so the loader can return to it.
 						PlayerPrefs.SetString("PreviousScene", Application.loadedLevelName);
-						GameObject UI_Root_score = GameObject.Find("UI Root");
 						PlayerPrefs.SetInt("LoadSceneNumber", 4);
 						GameObject NGUI_LoadingObject = GameObject.Find("NGUI_LoadingUP");
 						NGUI_LoadingObject.GetComponent<LoadingScreen>().OpenClose(2);
