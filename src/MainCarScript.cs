@@ -367,13 +367,11 @@ public class MainCarScript : MonoBehaviour {
 		if(HasTrailer){
 			// The hinge turns about the vertical axis and limits the trailer to ±90 degrees either
 			// side of the truck, with a weak spring and damper of 1.
-			JointSpring released;
-			released = new JointSpring();
-			released.spring = 1;
-			released.damper = 1;
+			JointSpring spring = new JointSpring();
+			spring.spring = 1;
+			spring.damper = 1;
 			
-			JointLimits limits;
-			limits = new JointLimits();
+			JointLimits limits = new JointLimits();
 			limits.min = -90f;
 			limits.max = 90f;
 			
@@ -381,7 +379,7 @@ public class MainCarScript : MonoBehaviour {
 			hinge.connectedBody = TempTruck.rigidbody;
 			hinge.axis = new Vector3(0,1,0);
 			hinge.useSpring = true;				
-			hinge.spring = released;
+			hinge.spring = spring;
 			hinge.useLimits = true;
 			hinge.limits = limits;
 		}
