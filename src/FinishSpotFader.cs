@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class FinishSpotFader : MonoBehaviour {
 	
-	private bool Switch;
+	private bool FadingOut;
 	public float MinFade = 0.1f;
 	public float MaxFade = 0.2f;
 
@@ -15,12 +15,12 @@ public class FinishSpotFader : MonoBehaviour {
 	/// </summary>
 	void Update () {
 		Color temp = renderer.material.color;
-		if(Switch)
+		if(FadingOut)
 		{
 			temp.a -= 0.002f;
 			if(temp.a < MinFade)
 			{
-				Switch = false;
+				FadingOut = false;
 			}
 		}
 		else
@@ -28,7 +28,7 @@ public class FinishSpotFader : MonoBehaviour {
 			temp.a += 0.002f;
 			if(temp.a > MaxFade)
 			{
-				Switch = true;
+				FadingOut = true;
 			}
 		}
 		renderer.material.color = temp;

@@ -27,7 +27,7 @@ public class FlashBackScript : MonoBehaviour {
 	private bool ResetBoolFlashBackDrive;
 	public bool DeletePoints;
 		
-	private bool Switch1;
+	private bool ResetSlider;
 	
 	private MainCarScript MCS;
 	private bool PositionSet;
@@ -200,11 +200,11 @@ public class FlashBackScript : MonoBehaviour {
 			
 			if(ActivateFlashBack)
 			{
-				if(Switch1)
+				if(ResetSlider)
 				{
 					NGUISlider = GameObject.Find("NGUISlider");
 					NGUISlider.GetComponent<UISlider>().value = 1f;
-					Switch1 = false;
+					ResetSlider = false;
 					FlashBackScoreAmmount = FlashBackScoreList.Count-1;
 					FlashBackAmmount =  FlashBackPositionList.Count-1;
 					
@@ -240,7 +240,7 @@ public class FlashBackScript : MonoBehaviour {
 			}
 			else
 			{
-				Switch1 = true;
+				ResetSlider = true;
 			}
 		
 			if(FrameSkip == 0 || UpdateWithoutSkip)

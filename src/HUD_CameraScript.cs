@@ -15,7 +15,7 @@ public class HUD_CameraScript : MonoBehaviour {
 	public bool GotoStartBack;
 	public Vector3 StartCamPosition;
 	[HideInInspector]
-	public Vector3 Tend;
+	public Vector3 TouchPosition;
 
 	public AudioSource FinishSoundSource1;
 	public AudioSource FinishSoundSource2;
@@ -32,7 +32,7 @@ public class HUD_CameraScript : MonoBehaviour {
 
 	void Update () {
 		// The touch position that NGUI_Steering reads.
-		Tend = Input.mousePosition;
+		TouchPosition = Input.mousePosition;
 
 		GameObject car = GameObject.Find("Car");
 		if(car == null){

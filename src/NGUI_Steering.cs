@@ -17,7 +17,7 @@ public class NGUI_Steering:MonoBehaviour
     public float wheelAngleMax = 500;
     public float speedRotateBack = 1000f;
 
-    private Vector3 Tend;
+    private Vector3 TouchPosition;
     private GameObject HUD;
     void Start()
     {
@@ -30,7 +30,7 @@ public class NGUI_Steering:MonoBehaviour
 
     void Update()
     {
-        Tend = HUD.GetComponent<HUD_CameraScript>().Tend;
+        TouchPosition = HUD.GetComponent<HUD_CameraScript>().TouchPosition;
         if (!isPressed && !isReset)
         {
             resetWheel();
@@ -44,7 +44,7 @@ public class NGUI_Steering:MonoBehaviour
         this.isPressed = isPressed;
         // Vector2.Angle is unsigned, from 0 to 180. The side of the centre picks the sign in
         // doSteeringCalculations.
-        wheelOldAngle = Vector2.Angle(Vector2.up, new Vector3(Tend.x - wheelCenter.x, Tend.y - wheelCenter.y, 0f));
+        wheelOldAngle = Vector2.Angle(Vector2.up, new Vector3(TouchPosition.x - wheelCenter.x, TouchPosition.y - wheelCenter.y, 0f));
         isReset = false;
     }
 
@@ -61,11 +61,11 @@ public class NGUI_Steering:MonoBehaviour
     {
 		// compute rough angle
 		
-        float curAngle = Vector2.Angle(Vector2.up, new Vector3(Tend.x - wheelCenter.x, Tend.y - wheelCenter.y, 0f));
+        float curAngle = Vector2.Angle(Vector2.up, new Vector3(TouchPosition.x - wheelCenter.x, TouchPosition.y - wheelCenter.y, 0f));
         // Touches within 10 pixels of the centre are ignored, where the angle becomes unstable.
-        if (Vector2.Distance(new Vector2(Tend.x, Tend.y), new Vector2(wheelCenter.x, wheelCenter.y)) > 10f)
+        if (Vector2.Distance(new Vector2(TouchPosition.x, TouchPosition.y), new Vector2(wheelCenter.x, wheelCenter.y)) > 10f)
         {
-            if (Tend.x > wheelCenter.x)
+            if (TouchPosition.x > wheelCenter.x)
             {
                 wheelAngle -= (curAngle - wheelOldAngle);
             }

@@ -501,7 +501,7 @@ public class ParkingSpot : MonoBehaviour {
 		}
 	}
 
-	public void ChangeHealthBarWidth(int Precent)
+	public void ChangeHealthBarWidth(int Damage)
 	{
 		if(HealthBar == null)
 		{
@@ -510,7 +510,7 @@ public class ParkingSpot : MonoBehaviour {
 
 		// 123456 is a sentinel that restores the bar to its full stored width rather than
 		// shrinking it.
-		if(Precent == 123456)
+		if(Damage == 123456)
 		{
 			HealthBar.GetComponent<UITexture>().width = Mathf.RoundToInt(HealthXScale);
 		}
@@ -518,14 +518,14 @@ public class ParkingSpot : MonoBehaviour {
 		{
 			// Width removed is proportional to damage: width 300, health 100, damage 34 removes
 			// RoundToInt(102) = 102 pixels.
-			HealthBar.GetComponent<UITexture>().width -= Mathf.RoundToInt(HealthXScale/HealthOriginal*Precent);
+			HealthBar.GetComponent<UITexture>().width -= Mathf.RoundToInt(HealthXScale/HealthOriginal*Damage);
 		}
 	}
 
-	public void DamageCar (int Precent) {
-		HealthAmmount -= Precent;
+	public void DamageCar (int Damage) {
+		HealthAmmount -= Damage;
 
-		ChangeHealthBarWidth(Precent);
+		ChangeHealthBarWidth(Damage);
 
 		if(HealthAmmount<=0)
 		{
