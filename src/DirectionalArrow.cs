@@ -38,7 +38,7 @@ public class DirectionalArrow : MonoBehaviour {
 				}
 				else
 				{
-					transform.LookAt(new Vector3(Target.position.x, Target.position.y, Target.position.z));
+					transform.LookAt(Target.position);
 					transform.Rotate( new Vector3(0,-180,0) );
 				}
 			}

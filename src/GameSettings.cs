@@ -107,7 +107,7 @@ public class GameSettings : MonoBehaviour {
 			Destroy(gameObject);
 		}
 		
-		DontDestroyOnLoad(transform.gameObject);
+		DontDestroyOnLoad(gameObject);
 		
 		
 		SetAllVariables();

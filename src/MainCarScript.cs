@@ -411,7 +411,7 @@ public class MainCarScript : MonoBehaviour {
 	IEnumerator CheckTraffic(){
 		List<GameObject> InRangeList = new List<GameObject>();
 		GameObject camera = GameObject.Find("Main Camera");
-		planes = GeometryUtility.CalculateFrustumPlanes(camera.GetComponent<Camera>().camera);
+		planes = GeometryUtility.CalculateFrustumPlanes(camera.camera);
 		
 		foreach(GameObject wp in WaypointList){
 			Vector3 diff = wp.transform.position - TempCar.transform.position;

@@ -18,7 +18,7 @@ public class MenuSongScript : MonoBehaviour {
 		// A random tag tells instances apart. A copy that finds a player with another tag destroys
 		// itself, so one player survives scene reloads.
 		ran = Random.Range(0, 100000);
-		DontDestroyOnLoad (transform.gameObject);
+		DontDestroyOnLoad (gameObject);
 		DontDestroyOnLoad(MenuSongSoundSource);
 	}
 	

@@ -93,7 +93,6 @@ namespace UnityEngine {
 		public Transform transform { get { return gameObject.transform; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
-		public Camera camera { get { return gameObject.camera; } }
 
 		public T GetComponent<T>() where T : class {
 			return gameObject.GetComponent<T>();
