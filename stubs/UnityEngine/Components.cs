@@ -125,11 +125,9 @@ namespace UnityEngine {
 		public bool loop;
 		public float minDistance = 1;
 		public float dopplerLevel = 1;
-		public bool isPlaying;
 		public List<AudioClip> played = new List<AudioClip>();
 
 		public void Play(){
-			isPlaying = true;
 		}
 
 		public void PlayOneShot(AudioClip clip){

@@ -193,9 +193,5 @@ namespace UnityEngine {
 		public void Rotate(float x, float y, float z){
 			Rotate(new Vector3(x, y, z));
 		}
-
-		public Vector3 InverseTransformDirection(Vector3 direction){
-			return Quaternion.Euler(0, -eulerAngles.y, 0) * direction;
-		}
 	}
 }
